@@ -6,7 +6,7 @@ namespace Welmelio.Pgn
     /// <summary>
     /// This PGN is sent to identify a device
     /// </summary>
-    public class Pgn126996 : IPgn
+    public class Pgn126996 : IPgn, IProductInformation
     {
         #region Private Declarations
 

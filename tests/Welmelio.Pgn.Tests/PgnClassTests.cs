@@ -95,7 +95,7 @@ namespace Welmelio.Pgn.Tests
          buffer[132] = 1;
          buffer[133] = 2;
 
-         Pgn126996 pgn = Received<Pgn126996>( 126996, buffer );
+         IProductInformation pgn = Received<IProductInformation>( 126996, buffer );
 
          Assert.Equal( 2100, pgn.Nmea2000DatabaseVersion );
          Assert.Equal( 1234, pgn.NmeaManufacturersProductCode );
