@@ -199,7 +199,7 @@ namespace Welmelio.Pgn
          }
          set
          {
-            // Clears the low nibble only. Bits 4-7, including the stored copy of bit 7, are kept.
+            // Clears the low nibble only, so the industry group in bits 4-6 is kept.
             _systemInstanceAndIndustryGroup &= 0xF0;
             _systemInstanceAndIndustryGroup |= (byte)( value & 0x0F );
          }
@@ -213,8 +213,8 @@ namespace Welmelio.Pgn
          }
          set
          {
-            // The mask 0x87 keeps the system instance and bit 7, and clears only bits 4-6.
-            _systemInstanceAndIndustryGroup &= 0x87;
+            // The mask 0x8F keeps the system instance in bits 0-3 and clears only bits 4-6.
+            _systemInstanceAndIndustryGroup &= 0x8F;
             _systemInstanceAndIndustryGroup |= (byte)( ( value & 0x07 ) << 4 );
          }
 
@@ -320,9 +320,8 @@ namespace Welmelio.Pgn
 
          _deviceClass = rawData[6];
 
-         // The whole byte is kept here, including bit 7. The setters for this byte leave bit 7
-         // untouched.
-         _systemInstanceAndIndustryGroup = rawData[7];
+         // Bit 7 is left out here, since _selfConfigurable holds it.
+         _systemInstanceAndIndustryGroup = (byte)( rawData[7] & ~SelfConfigurableMask );
 
          shouldExecute = ( rawData[7] & SelfConfigurableMask ) == SelfConfigurableMask;
          if( shouldExecute )
@@ -352,9 +351,7 @@ namespace Welmelio.Pgn
          buffer[6] = _deviceClass;
          buffer[7] = _systemInstanceAndIndustryGroup;
 
-         // Sets bit 7 when the flag is true but never clears it. A bit 7 already stored in
-         // _systemInstanceAndIndustryGroup is therefore emitted even when SelfConfigurable is
-         // false.
+         // Bit 7 comes from the self-configurable flag alone.
          if( _selfConfigurable )
          {
             buffer[7] |= SelfConfigurableMask;

@@ -44,6 +44,27 @@ namespace Welmelio.Pgn.Tests
          Assert.Equal( "39-30-20-E8-15-82-3C-C9", pgn.FullNameAsHexString );
       }
 
+      [Fact]
+      public void Pgn60928IndustryGroupKeepsTheSystemInstance()
+      {
+         Pgn60928 pgn = new Pgn60928();
+         pgn.SystemInstance = 9;
+         pgn.IndustryGroup = 4;
+
+         Assert.Equal( 9, pgn.SystemInstance );
+         Assert.Equal( 0x49, pgn.GetBuffer()[7] );
+      }
+
+      [Fact]
+      public void Pgn60928SelfConfigurableFalseClearsAParsedBit7()
+      {
+         Pgn60928 pgn = new Pgn60928( new byte[] { 1, 2, 3, 4, 5, 6, 7, 0xC0 } );
+         pgn.SelfConfigurable = false;
+
+         Assert.Equal( 0x40, pgn.GetBuffer()[7] );
+         Assert.EndsWith( "40", pgn.FullNameAsHexString );
+      }
+
       [Theory]
       [InlineData( 0xC0, Pgn61184.CommandAction.SetValue )]
       [InlineData( 0x40, Pgn61184.CommandAction.GetValue )]
