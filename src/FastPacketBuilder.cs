@@ -115,8 +115,8 @@ namespace Welmelio.Pgn
                );
          }
 
-         // Once AddFragment reports complete, later calls keep returning the parsed PGN, because
-         // the collected fragments are never cleared.
+         // Once AddFragment reports complete, the frames are handed on and cleared for the next
+         // packet.
          shouldExecute = AddFragment( buffer );
          if( shouldExecute )
          {
@@ -127,13 +127,19 @@ namespace Welmelio.Pgn
             // Now add all bytes from each fragment until there are no fragments left:
             foreach( byte[] fragment in _fragments )
             {
-               // Fragments are joined in frame order, and the padding in the last frame is
-               // included. ParseBuffer therefore gets at least the declared size and may get more.
+               // Fragments are joined in frame order, padding in the last frame included.
                fullBuffer.AddRange( fragment );
             }
 
+            // Only the bytes frame 0 declares belong to the packet, so the padding is cut off:
+            byte[] packet = fullBuffer.GetRange( 0, _bufferSizeInBytes ).ToArray();
+
+            // Start the next packet afresh:
+            _fragments.Clear();
+            _bufferSizeInBytes = BUFFER_UNKNOWNSIZE;
+
             // Now add the full buffer to the IPgn class and return it as a data type:
-            _pgn.ParseBuffer( fullBuffer.ToArray() );
+            _pgn.ParseBuffer( packet );
             pgn = _pgn;
          }
 

@@ -48,6 +48,45 @@ namespace Welmelio.Pgn.Tests
          Assert.Equal( MakeSerialNumberReply().GetBuffer(), joined.GetBuffer() );
       }
 
+      static byte[][] ReprogrammingDataFrames( byte fill )
+      {
+         Pgn130818 pgn = new Pgn130818();
+         pgn.DataBytes = new byte[] { fill, 1, 2, 3, 4, 5, 6, 7, 8, 9 };
+         return new FastPacketBuilder( pgn ).GetFastPackageBuffers();
+      }
+
+      [Fact]
+      public void JoinedPacketLeavesOutTheLastFramesPadding()
+      {
+         byte[][] frames = ReprogrammingDataFrames( 0 );
+         Assert.Equal( 3, frames.Length );
+         Assert.Equal( 16, frames[0][1] );
+
+         FastPacketBuilder builder = new FastPacketBuilder( 130818u );
+         builder.AddBuffer( frames[0] );
+         builder.AddBuffer( frames[1] );
+         Pgn130818 joined = Assert.IsType<Pgn130818>( builder.AddBuffer( frames[2] ) );
+
+         Assert.Equal( new byte[] { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9 }, joined.DataBytes );
+      }
+
+      [Fact]
+      public void BuilderStartsEachPacketAfresh()
+      {
+         FastPacketBuilder builder = new FastPacketBuilder( 130818u );
+         foreach( byte[] frame in ReprogrammingDataFrames( 0xAA ) )
+         {
+            builder.AddBuffer( frame );
+         }
+
+         byte[][] next = ReprogrammingDataFrames( 0xBB );
+         Assert.Null( builder.AddBuffer( next[0] ) );
+         Assert.Null( builder.AddBuffer( next[1] ) );
+         Pgn130818 joined = Assert.IsType<Pgn130818>( builder.AddBuffer( next[2] ) );
+
+         Assert.Equal( 0xBB, joined.DataBytes[0] );
+      }
+
       [Fact]
       public void RefusesSingleFramePgns()
       {
