@@ -218,9 +218,8 @@ namespace Welmelio.Pgn
                throw new ArgumentException( "ParameterValues must be exactly " + PARAMETERVALUES_LENGTH_INBYTES + " bytes in length", "value" );
             }
 
-            // Stored by reference. ParseBuffer later writes into this same array, so a caller's
-            // array gets overwritten.
-            _parameterValues = value;
+            // Stored as a copy, since ParseBuffer writes into this array in place.
+            _parameterValues = (byte[])value.Clone();
          }
       }
 

@@ -182,8 +182,8 @@ namespace Welmelio.Pgn
                throw new ArgumentException( "DataBytes must be exactly " + DATEBYTES_LENGTH_INBYTES + " bytes in length", "value" );
             }
 
-            // Stored by reference, and ParseBuffer writes into this same array.
-            _dataBytes = value;
+            // Stored as a copy, since ParseBuffer writes into this array in place.
+            _dataBytes = (byte[])value.Clone();
          }
       }
 

@@ -239,9 +239,8 @@ namespace Welmelio.Pgn
                     throw new ArgumentException("DataBytes must be exactly " + DATEBYTES_LENGTH_INBYTES + " bytes in length", "value");
                 }
 
-                // Stores the caller's array, so later changes the caller makes to it show up in
-                // this object and in GetBuffer.
-                _dataBytes = value;
+                // Stored as a copy, since ParseBuffer writes into this array in place.
+                _dataBytes = (byte[])value.Clone();
             }
         }
         

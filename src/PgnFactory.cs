@@ -14,7 +14,8 @@ namespace Welmelio.Pgn
       #region Local Members
 
       /// <summary>
-      /// Maps a class name such as "Pgn60928" to its type. It is built lazily, with no locking.
+      /// Maps a class name such as "Pgn60928" to its type. It is built lazily, with no locking,
+      /// and only set once it is full.
       /// </summary>
       static Dictionary<string, Type> _allPgns;
 
@@ -31,8 +32,7 @@ namespace Welmelio.Pgn
       /// </returns>
       public static IPgn GetPgn( uint pgnToCreate )
       {
-         // Concurrent first calls can run BuildClassList at the same time, since nothing guards
-         // this check.
+         // Concurrent first calls may each run BuildClassList; each builds its own full list.
          if( _allPgns == null )
          {
             BuildClassList();
@@ -86,7 +86,7 @@ namespace Welmelio.Pgn
       /// </summary>
       private static void BuildClassList()
       {
-         _allPgns = new Dictionary<string, Type>();
+         Dictionary<string, Type> allPgns = new Dictionary<string, Type>();
 
          Assembly exe;
          Type[] allTypes;
@@ -105,10 +105,12 @@ namespace Welmelio.Pgn
                if( typeLoop.GetInterface( "IPgn" ) != null )
                {
                   // Add throws if two IPgn classes in the assembly share a simple name.
-                  _allPgns.Add( typeLoop.Name, typeLoop );
+                  allPgns.Add( typeLoop.Name, typeLoop );
                }
             }
          }
+
+         _allPgns = allPgns;
       }
 
       #endregion
