@@ -1,6 +1,6 @@
 using System;
 using System.Text;
-using Welmelio.Pgn;
+
 namespace Welmelio.Pgn
 {
     /// <summary>
@@ -189,7 +189,7 @@ namespace Welmelio.Pgn
         /// <summary>
         /// Gets the pnf associtaed with this Class
         /// </summary>
-        public uint Pgn { get => (uint)0x1F014; }
+        public uint Pgn { get => 0x1F014; }
 
         /// <summary>
         /// Gets the name associated with this pgn

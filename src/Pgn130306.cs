@@ -63,17 +63,17 @@ namespace Welmelio.Pgn
             /// Set above 0xFFFF on purpose, so no 16-bit raw reading can equal Ok and be taken for
             /// a status.
             /// </summary>
-            Ok = (int)0x00010000,
+            Ok = 0x00010000,
 
             /// <summary>
             /// Raw values 0xFFFD to 0xFFFF are status codes, not measurements, so usable readings
             /// run from 0 to 0xFFFC.
             /// </summary>
-            ReservedState = (int)0x0000FFFD,
+            ReservedState = 0x0000FFFD,
 
-            OutOfRange = (int)0x0000FFFE,
+            OutOfRange = 0x0000FFFE,
 
-            NotAvailable = (int)0x0000FFFF
+            NotAvailable = 0x0000FFFF
         }
 
         #endregion
@@ -182,7 +182,7 @@ namespace Welmelio.Pgn
         /// <summary>
         /// Gets the pnf associtaed with this Class
         /// </summary>
-        public uint Pgn { get => (uint)0x1FD02; }
+        public uint Pgn { get => 0x1FD02; }
 
         /// <summary>
         /// Gets the name associated with this pgn

@@ -155,7 +155,7 @@ namespace Welmelio.Pgn
         /// <summary>
         /// Gets the pnf associtaed with this Class
         /// </summary>
-        public uint Pgn { get => (uint)0x0001FF1D; }
+        public uint Pgn { get => 0x0001FF1D; }
 
         /// <summary>
         /// Gets the name associated with this pgn

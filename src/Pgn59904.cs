@@ -123,7 +123,7 @@ namespace Welmelio.Pgn
          }
 
          // Parse the first 3 transmitted US8 values into the one big value, PGN requested:
-         _pgnRequested = (uint)( rawData[0] );
+         _pgnRequested = rawData[0];
          _pgnRequested += (uint)( rawData[1] << 8 );
          // Bytes beyond index 2 are ignored.
          _pgnRequested += (uint)( rawData[2] << 16 );

@@ -305,7 +305,7 @@ namespace Welmelio.Pgn
          }
 
          // The 21-bit id is little-endian: bytes 0 and 1, then the low five bits of byte 2.
-         _nmea2000UniqueId = (uint)rawData[0];
+         _nmea2000UniqueId = rawData[0];
          _nmea2000UniqueId += (uint)( rawData[1] << 8 );
          _nmea2000UniqueId += (uint)( ( rawData[2] & 0x1F ) << 16 );
 

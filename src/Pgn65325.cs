@@ -247,7 +247,7 @@ namespace Welmelio.Pgn
          }
 
          _manufacturingCode = PgnData.BytesToU16( rawData, INDEX_MANUFACTURING_CODE );
-         _flashOrRamBufferAddress = (UInt32)rawData[INDEX_FLASHORRAM_ADDRESS];
+         _flashOrRamBufferAddress = rawData[INDEX_FLASHORRAM_ADDRESS];
          _flashOrRamBufferAddress += (UInt32)( rawData[INDEX_FLASHORRAM_ADDRESS + 1] ) << 8;
          _flashOrRamBufferAddress += (UInt32)( rawData[INDEX_FLASHORRAM_ADDRESS + 2] ) << 16;
          // Enum.ToObject accepts undefined bytes without an error.

@@ -248,7 +248,7 @@ namespace Welmelio.Pgn
         /// <summary>
         /// Gets the pnf associtaed with this Class
         /// </summary>
-        public uint Pgn { get => (uint)65332; }
+        public uint Pgn { get => 65332; }
 
         /// <summary>
         /// Gets the name associated with this pgn
@@ -300,7 +300,7 @@ namespace Welmelio.Pgn
             _manufacturingCode = PgnData.BytesToU16(rawData, INDEX_MANUFACTURING_CODE);
             _destinationAddress = rawData[INDEX_DESTINATION_ADDRESS]; 
 
-            value = (byte)(rawData[INDEX_FLAGS] & (byte)PRODUCT_MASK);
+            value = (byte)(rawData[INDEX_FLAGS] & PRODUCT_MASK);
             // All 3-bit values 0-7 are defined in ProductCode, so every product field maps to a
             // named member.
             _productCode =
