@@ -169,7 +169,7 @@ namespace Welmelio.Pgn
          {
             // Unused trailing bytes are filled with 0xFF. This reuses BUFFER_UNKNOWNSIZE only
             // because it has the same value.
-            byte[] buffer = new byte[8];
+            byte[] buffer = new byte[PgnData.DefaultPayloadInBytes];
 
             // It is safe to default the payload to 0xFF i.e. NA for all unused fields:
             for( int i = 0; i < buffer.Length; i++ )
@@ -185,7 +185,7 @@ namespace Welmelio.Pgn
             if( fastPacketIndex == 0 )
             {
                // Contains the Fast Packet index, and number of bytes:
-               buffer[1] = (byte)originalBuffer.Length;
+               buffer[INDEX_PACKETSIZE_INBYTES] = (byte)originalBuffer.Length;
                bufferIndex = 2;
             }
             else
@@ -204,7 +204,7 @@ namespace Welmelio.Pgn
             }
 
             // The index:
-            buffer[0] = (byte)fastPacketIndex;
+            buffer[INDEX_FRAGMENTINDEX] = (byte)fastPacketIndex;
 
             // Copy the elements of the original byte array into the destination array.
             Buffer.BlockCopy( originalBuffer, index, buffer, bufferIndex, countToCopy );

@@ -233,10 +233,10 @@ namespace Welmelio.Pgn
          }
 
          // Do an additional check to ensure that the values are not hitting the limit
-         shouldExecute = rawData.Length <= ( MAXDATAPACKET_SIZE_INBYTES + 6 );
+         shouldExecute = rawData.Length <= ( MAXDATAPACKET_SIZE_INBYTES + MINPACKET_SIZE_INBYTES );
          if( !shouldExecute )
          {
-            throw new ArgumentOutOfRangeException( "rawData", "Buffer cannot be larger than " + ( MAXDATAPACKET_SIZE_INBYTES + 6 ) + " bytes in size" );
+            throw new ArgumentOutOfRangeException( "rawData", "Buffer cannot be larger than " + ( MAXDATAPACKET_SIZE_INBYTES + MINPACKET_SIZE_INBYTES ) + " bytes in size" );
          }
 
          _manufacturingCode = PgnData.BytesToU16( rawData, INDEX_MANUFACTURINGCODE );

@@ -242,26 +242,26 @@ namespace Welmelio.Pgn
             byte[] rawData = new byte[MinimumPacketSizeInBytes];
             byte[] work = PgnData.U16ToBytes(_manufacturingCode);
 
-            rawData[0] = work[0];
-            rawData[1] = work[1];
-            rawData[2] = _destinationAddress;
-            rawData[3] = _destinationInstance;
-            rawData[4] = _dataUserGroup;
-            rawData[5] = _parameterChangeStamp;
+            rawData[IndexManufacturingCode] = work[0];
+            rawData[IndexManufacturingCode + 1] = work[1];
+            rawData[IndexDestinationAddress] = _destinationAddress;
+            rawData[IndexDestinationInstance] = _destinationInstance;
+            rawData[IndexDataUserGroup] = _dataUserGroup;
+            rawData[IndexParameterChangeStamp] = _parameterChangeStamp;
             // Requires Infomation to be set first; type and id come from the parameter object, not
             // from the values parsed earlier.
-            rawData[6] = _information.ParameterType;
+            rawData[IndexParameterType] = _information.ParameterType;
             work = PgnData.U16ToBytes(_information.ParameterId);
-            rawData[7] = work[0];
-            rawData[8] = work[1];
-            rawData[9] = (byte)_commandFlag;
+            rawData[IndexParameterId] = work[0];
+            rawData[IndexParameterId + 1] = work[1];
+            rawData[IndexCommandFlag] = (byte)_commandFlag;
 
             // The parameter's GetBuffer must return at least 4 bytes; only the first 4 are copied.
             work = _information.GetBuffer();
-            rawData[IndexParameterData + 0] = work[0];
-            rawData[11] = work[1];
-            rawData[12] = work[2];
-            rawData[13] = work[3];
+            rawData[IndexParameterData] = work[0];
+            rawData[IndexParameterData + 1] = work[1];
+            rawData[IndexParameterData + 2] = work[2];
+            rawData[IndexParameterData + 3] = work[3];
 
             return rawData;
         }

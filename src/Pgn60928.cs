@@ -339,7 +339,7 @@ namespace Welmelio.Pgn
       /// </summary>
       public byte[] GetBuffer()
       {
-         byte[] buffer = new byte[8];
+         byte[] buffer = new byte[this.MinimumPacketSizeInBytes];
 
          buffer[0] = (byte)( _nmea2000UniqueId & 0xFF );
          buffer[1] = (byte)( ( _nmea2000UniqueId >> 8 ) & 0xFF );

@@ -346,38 +346,38 @@ namespace Welmelio.Pgn
         public byte[] GetBuffer()
         {
             //setup the buffer
-            byte[] rawData = new byte[8];
+            byte[] rawData = new byte[MinimumPacketSizeInBytes];
 
             byte[] work = PgnData.U16ToBytes(_manufacturingCode);
-            rawData[0] = work[0];
-            rawData[1] = work[1];
+            rawData[INDEX_MANUFACTURING_CODE] = work[0];
+            rawData[INDEX_MANUFACTURING_CODE + 1] = work[1];
 
-            rawData[2] = _destinationAddress;
+            rawData[INDEX_DESTINATION_ADDRESS] = _destinationAddress;
             // The product code is written unmasked; a value above 7 would spill into the
             // message-type bits.
-            rawData[3] = (byte)_productCode;
+            rawData[INDEX_FLAGS] = (byte)_productCode;
 
             // The message type is shifted without masking; values above 3 would set the enabled
             // bit.
-            rawData[3] |= (byte)((byte)_messageType << 3);
+            rawData[INDEX_FLAGS] |= (byte)((byte)_messageType << MESSAGETYPE_SHIFT);
 
             if (_enabled)
             {
-                rawData[3] |= ENABLED_FLAGMASK;
+                rawData[INDEX_FLAGS] |= ENABLED_FLAGMASK;
             }
 
             if (_selected)
             {
-                rawData[3] |= SELECTED_FLAGMASK;             
+                rawData[INDEX_FLAGS] |= SELECTED_FLAGMASK;             
             }
 
             // A control type above 1 would be lost, since only bit 7 survives the byte cast.
-            rawData[3] |= (byte)((byte)_controlType << 7);
+            rawData[INDEX_FLAGS] |= (byte)((byte)_controlType << CONTROLTYPE_SHIFT);
 
-            rawData[4] = _dataBytes[0];
-            rawData[5] = _dataBytes[1];
-            rawData[6] = _dataBytes[2];
-            rawData[7] = _dataBytes[3];
+            rawData[INDEX_DATABYTES] = _dataBytes[0];
+            rawData[INDEX_DATABYTES + 1] = _dataBytes[1];
+            rawData[INDEX_DATABYTES + 2] = _dataBytes[2];
+            rawData[INDEX_DATABYTES + 3] = _dataBytes[3];
 
             return rawData;
         }
