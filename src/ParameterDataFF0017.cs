@@ -20,7 +20,7 @@ namespace Welmelio.Pgn
       #region Construction
 
       /// <summary>
-      /// Class constructor. Note - this is designed to be used by <see cref="ParameterHandleFactory"/>
+      /// Class constructor. Note - this is designed to be used by <see cref="Pgn130845"/>
       /// </summary>
       /// <param name="payLoad">8 Byte buffer representing the payloqad to parse.</param>
       public ParameterDataFF0017( byte[] payLoad )

@@ -5,7 +5,7 @@ namespace Welmelio.Pgn
    /// <summary>
    /// This class encapsulates a Simnet parameter command handler as an IParameterHandleData instance.
    ///
-   /// Construction is via the <see cref="ParameterHandleFactory"/> class.
+   /// Construction is via the <see cref="Pgn130845"/> class.
    /// </summary>
    public class ParameterDataGeneric : IParameterHandleData
    {

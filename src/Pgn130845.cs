@@ -81,9 +81,9 @@ namespace Welmelio.Pgn
             var assembly = Assembly.GetExecutingAssembly();
             // GetTypes includes non-public types, so any class in this assembly implementing
             // IParameterHandleData is registered, not only exported ones.
-            Type[] exportedTypes = assembly.GetTypes();
+            Type[] allTypes = assembly.GetTypes();
 
-            foreach (var type in exportedTypes)
+            foreach (var type in allTypes)
             {
                 if (type.IsClass)
                 {

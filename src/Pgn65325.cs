@@ -71,7 +71,7 @@ namespace Welmelio.Pgn
       /// <summary>
       /// Two trailing data bytes fill bytes 6-7 of the 8-byte frame.
       /// </summary>
-      private const int DATEBYTES_LENGTH_INBYTES = 2; /// Byte
+      private const int DATABYTES_LENGTH_INBYTES = 2; /// Byte
 
       private const int INDEX_MANUFACTURING_CODE = 0;
       private const int INDEX_FLASHORRAM_ADDRESS = 2;
@@ -102,7 +102,7 @@ namespace Welmelio.Pgn
       /// </summary>
       public Pgn65325()
       {
-         _dataBytes = new byte[DATEBYTES_LENGTH_INBYTES];
+         _dataBytes = new byte[DATABYTES_LENGTH_INBYTES];
       }
 
       #endregion
@@ -176,10 +176,10 @@ namespace Welmelio.Pgn
             {
                throw new ArgumentNullException( "value" );
             }
-            shouldExecute = value.Length == DATEBYTES_LENGTH_INBYTES;
+            shouldExecute = value.Length == DATABYTES_LENGTH_INBYTES;
             if( !shouldExecute )
             {
-               throw new ArgumentException( "DataBytes must be exactly " + DATEBYTES_LENGTH_INBYTES + " bytes in length", "value" );
+               throw new ArgumentException( "DataBytes must be exactly " + DATABYTES_LENGTH_INBYTES + " bytes in length", "value" );
             }
 
             // Stored as a copy, since ParseBuffer writes into this array in place.

@@ -108,7 +108,7 @@ namespace Welmelio.Pgn
         /// The payload after the 4 header bytes is always exactly 4 bytes; the setter enforces
         /// this.
         /// </summary>
-        private const int DATEBYTES_LENGTH_INBYTES = 4;
+        private const int DATABYTES_LENGTH_INBYTES = 4;
 
         //identify flag bit masks and bit shifts
         private const byte PRODUCT_SHIFT = 0;
@@ -174,7 +174,7 @@ namespace Welmelio.Pgn
         public Pgn65332()
         {
             // Allocated here because ParseBuffer writes into this array rather than replacing it.
-            _dataBytes = new byte[DATEBYTES_LENGTH_INBYTES];  
+            _dataBytes = new byte[DATABYTES_LENGTH_INBYTES];  
         }
 
         #endregion
@@ -234,9 +234,9 @@ namespace Welmelio.Pgn
                     throw new ArgumentNullException("value");
                 }
 
-                if (value.Length != DATEBYTES_LENGTH_INBYTES)
+                if (value.Length != DATABYTES_LENGTH_INBYTES)
                 {
-                    throw new ArgumentException("DataBytes must be exactly " + DATEBYTES_LENGTH_INBYTES + " bytes in length", "value");
+                    throw new ArgumentException("DataBytes must be exactly " + DATABYTES_LENGTH_INBYTES + " bytes in length", "value");
                 }
 
                 // Stored as a copy, since ParseBuffer writes into this array in place.
